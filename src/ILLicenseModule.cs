@@ -1,0 +1,9 @@
+using Startup;
+
+internal class ILLicenseModule
+{
+	public ILLicenseModule()
+	{
+		Bootstrap.Initialize();
+	}
+}
