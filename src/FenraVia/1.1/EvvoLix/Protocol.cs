@@ -1,5 +1,4 @@
-using Trocadero.TCP;
-using Trocadero.TCP.Commands;
+using Telsavo.TCP;
 using System.Net.Sockets;
 using App.Licensing;
 
@@ -10,7 +9,7 @@ namespace Protocol
     {
         #region Variables
 
-        protected Trocadero.TCP.Responses response;
+        protected Telsavo.TCP.Responses response;
         protected string text;
 
         #endregion
@@ -25,11 +24,11 @@ namespace Protocol
         public ServerResponse()
         {
             Startup.Bootstrap.Initialize();
-            SetResponse(Trocadero.TCP.Responses.Unknown);
+            SetResponse(Telsavo.TCP.Responses.Unknown);
             SetText(@"");
         }
 
-        public ServerResponse(Trocadero.TCP.Responses response, string text)
+        public ServerResponse(Telsavo.TCP.Responses response, string text)
         {
             Startup.Bootstrap.Initialize();
             SetResponse(response);
@@ -40,12 +39,12 @@ namespace Protocol
 
         #region Properties
 
-        public Trocadero.TCP.Responses GetResponse()
+        public Telsavo.TCP.Responses GetResponse()
         {
             return response;
         }
 
-        public void SetResponse(Trocadero.TCP.Responses value)
+        public void SetResponse(Telsavo.TCP.Responses value)
         {
             response = value;
         }
