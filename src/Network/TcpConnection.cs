@@ -36,6 +36,8 @@ namespace Network
 
 		protected List<Thread> workerThreads;
 
+		protected Object connectionLock;
+
 		protected Boolean connectTimedOut;
 
 		protected System.Timers.Timer connectTimer;
@@ -52,6 +54,7 @@ namespace Network
 		{
 			Bootstrap.Initialize();
 			workerThreads = new List<Thread>();
+			connectionLock = new Object();
 			connectTimer = new System.Timers.Timer();
 			responsePattern = new Regex(ProcessMemoryHelper.LoadEncodedText(3682));
 			remoteHost = host;
@@ -84,12 +87,15 @@ namespace Network
 
 		public void AbortWorkers()
 		{
-			foreach (Thread item in workerThreads)
+			lock (workerThreads)
 			{
-				item.Abort();
+				foreach (Thread item in workerThreads)
+				{
+					item.Abort();
+				}
+				Close();
+				workerThreads.Clear();
 			}
-			Close();
-			workerThreads.Clear();
 		}
 
 		public String GetResolvedAddress()
@@ -147,8 +153,11 @@ namespace Network
 		public void SendAsync(String command)
 		{
 			Thread thread = new Thread(ProcessCommand);
-			thread.Start(command);
-			workerThreads.Add(thread);
+			lock (workerThreads)
+			{
+				thread.Start(command);
+				workerThreads.Add(thread);
+			}
 		}
 
 		private void ProcessCommand(Object stateInfo)
@@ -159,13 +168,15 @@ namespace Network
 				ServerResponse[] array;
 				try
 				{
-					pendingRequests++;
-					EnsureConnected();
-					array = SendCommand(text);
-					pendingRequests--;
-					if (pendingRequests == 0)
+					Interlocked.Increment(ref pendingRequests);
+					lock (connectionLock)
 					{
-						Close();
+						EnsureConnected();
+						array = SendCommand(text);
+						if (Interlocked.Decrement(ref pendingRequests) == 0)
+						{
+							Close();
+						}
 					}
 				}
 				catch (Exception er)
@@ -174,15 +185,20 @@ namespace Network
 					{
 						ErrorOccurred(resolvedAddress, remotePort, er);
 					}
-					pendingRequests--;
-					if (pendingRequests == 0)
+					lock (connectionLock)
 					{
-						Close();
+						if (Interlocked.Decrement(ref pendingRequests) == 0)
+						{
+							Close();
+						}
 					}
 					return;
 				}
 				ResponseReceived(resolvedAddress, remotePort, text, array);
-				workerThreads.Remove(Thread.CurrentThread);
+				lock (workerThreads)
+				{
+					workerThreads.Remove(Thread.CurrentThread);
+				}
 			}
 		}
 

@@ -240,19 +240,19 @@ namespace Registration
         {
             string address = @"help@support.example";
             string header = "subject=CBTA Error Report";
-            header += "\r\n&body=\r\n\r\n";
+            header += "&body=\r\n\r\n";
 
-            header += "Your Name (optional): " + nameTextBox.Text.Trim() + ";\r\n";
-            header += "Your Email (optional): " + emailTextBox.Text.Trim() + ";\r\n";
-            header += "POP Title (optional): " + titleTextBox.Text.Trim() + ";\r\n";
+            header += "Your Name (optional): " + Uri.EscapeDataString(nameTextBox.Text.Trim()) + ";\r\n";
+            header += "Your Email (optional): " + Uri.EscapeDataString(emailTextBox.Text.Trim()) + ";\r\n";
+            header += "POP Title (optional): " + Uri.EscapeDataString(titleTextBox.Text.Trim()) + ";\r\n";
 
             string body = header;
-            body += "\r\nError Type: " + errorTypeTextBox.Text.Trim() + ";\r\n";
-            body += "Error Message: " + errorMessageTextBox.Text.Trim() + ";\r\n";
-            body += "Form Name: " + formNameTextBox.Text.Trim() + ";\r\n";
-            body += "\r\nSystem Information: " + systemInfoTextBox.Text.Trim() + ";\r\n";
+            body += "\r\nError Type: " + Uri.EscapeDataString(errorTypeTextBox.Text.Trim()) + ";\r\n";
+            body += "Error Message: " + Uri.EscapeDataString(errorMessageTextBox.Text.Trim()) + ";\r\n";
+            body += "Form Name: " + Uri.EscapeDataString(formNameTextBox.Text.Trim()) + ";\r\n";
+            body += "\r\nSystem Information: " + Uri.EscapeDataString(systemInfoTextBox.Text.Trim()) + ";\r\n";
 
-            System.Diagnostics.Process.Start(@"mailto:" + address + @"?" + body.Replace(" ", "%20"));
+            System.Diagnostics.Process.Start(@"mailto:" + address + @"?" + body.Replace(" ", "%20").Replace("\r\n", "%0D%0A"));
             Close();
         }
 
