@@ -12,8 +12,6 @@ using Encryption;
 using ProcessMemoryTools;
 using Protocol;
 using Startup;
-using e8eZSsUi6NkOL0PWvb;
-using eQ36GysRIx5riZCKIF;
 
 namespace Network
 {
