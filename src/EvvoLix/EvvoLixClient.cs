@@ -46,12 +46,12 @@ namespace EvvoLix
 			m_Client.SetEncryptionEnabled(true);
 		}
 
-		internal Boolean IsEnabled()
+		internal Boolean IsEncryptionEnabled()
 		{
 			return m_Client.GetEncryptionEnabled();
 		}
 
-		internal void SetEnabled(Boolean value)
+		internal void SetEncryptionEnabled(Boolean value)
 		{
 			m_Client.SetEncryptionEnabled(value);
 		}
@@ -94,33 +94,32 @@ namespace EvvoLix
 
 		public Errors Validate()
 		{
-			ServerResponse[] array = null;
+			ServerResponse[] responses = null;
 			m_Valid = false;
 			Errors errors = Errors.UnknownError;
 			try
 			{
 				m_Client.EnsureConnected();
-				array = m_Client.SendCommand(ProcessMemoryHelper.LoadEncodedText(3510) + m_ProductName.Replace(ProcessMemoryHelper.LoadEncodedText(3532), ProcessMemoryHelper.LoadEncodedText(3538)) + ProcessMemoryHelper.LoadEncodedText(3552) + Environment.MachineName);
+				responses = m_Client.SendCommand(ProcessMemoryHelper.LoadEncodedText(3510) + m_ProductName.Replace(ProcessMemoryHelper.LoadEncodedText(3532), ProcessMemoryHelper.LoadEncodedText(3538)) + ProcessMemoryHelper.LoadEncodedText(3552) + Environment.MachineName);
 			}
 			catch
 			{
 			}
-			if (array != null)
+			if (responses != null)
 			{
-				for (Int32 i = 0; i < array.Length; i++)
+				for (Int32 i = 0; i < responses.Length; i++)
 				{
-					String text = array[i].GetText();
-					String[] array2 = text.Split(new Char[] { '&' });
-					Int32 num = Convert.ToInt32(array2[2]);
-					if (Enum.IsDefined(typeof(Errors), num))
+					String[] fields = responses[i].GetText().Split('&');
+					Int32 errorNumber = Convert.ToInt32(fields[2]);
+					if (Enum.IsDefined(typeof(Errors), errorNumber))
 					{
-						errors = (Errors)num;
+						errors = (Errors)errorNumber;
 					}
 					else
 					{
 						errors = Errors.UnknownError;
 					}
-					if (array[i].GetResponse() == Telsavo.TCP.Responses.OK && array2[0].ToLower() == ProcessMemoryHelper.LoadEncodedText(3558))
+					if (responses[i].GetResponse() == Telsavo.TCP.Responses.OK && fields[0].ToLower() == ProcessMemoryHelper.LoadEncodedText(3558))
 					{
 						m_Valid = true;
 					}
