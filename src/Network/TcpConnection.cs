@@ -87,9 +87,9 @@ namespace Network
 		{
 			lock (workerThreads)
 			{
-				foreach (Thread item in workerThreads)
+				foreach (Thread worker in workerThreads)
 				{
-					item.Abort();
+					worker.Abort();
 				}
 				Close();
 				workerThreads.Clear();
@@ -115,13 +115,10 @@ namespace Network
 		{
 			if (client == null)
 			{
-				if (client == null)
-				{
-					client = new TcpClient();
-					client.BeginConnect(remoteHost, remotePort, new AsyncCallback(OnConnectCompleted), null);
-					connectTimedOut = false;
-					connectTimer.Enabled = true;
-				}
+				client = new TcpClient();
+				client.BeginConnect(remoteHost, remotePort, new AsyncCallback(OnConnectCompleted), null);
+				connectTimedOut = false;
+				connectTimer.Enabled = true;
 				while (!client.Connected && !connectTimedOut)
 				{
 				}
@@ -162,15 +159,15 @@ namespace Network
 		{
 			if (ResponseReceived != null)
 			{
-				String text = stateInfo.ToString();
-				ServerResponse[] array;
+				String command = stateInfo.ToString();
+				ServerResponse[] responses;
 				try
 				{
 					Interlocked.Increment(ref pendingRequests);
 					lock (connectionLock)
 					{
 						EnsureConnected();
-						array = SendCommand(text);
+						responses = SendCommand(command);
 						if (Interlocked.Decrement(ref pendingRequests) == 0)
 						{
 							Close();
@@ -192,7 +189,7 @@ namespace Network
 					}
 					return;
 				}
-				ResponseReceived(resolvedAddress, remotePort, text, array);
+				ResponseReceived(resolvedAddress, remotePort, command, responses);
 				lock (workerThreads)
 				{
 					workerThreads.Remove(Thread.CurrentThread);
@@ -207,11 +204,11 @@ namespace Network
 
 		public ServerResponse[] SendCommand(String command, Boolean disable_verbose)
 		{
-			List<ServerResponse> list = new List<ServerResponse>();
-			String text = "";
+			List<ServerResponse> responses = new List<ServerResponse>();
+			String line = "";
 			if (writer == null || reader == null)
 			{
-				return list.ToArray();
+				return responses.ToArray();
 			}
 			if (encryptionEnabled)
 			{
@@ -221,17 +218,17 @@ namespace Network
 			writer.Flush();
 			if (client.Connected)
 			{
-				text = reader.ReadLine();
-				if (text != null)
+				line = reader.ReadLine();
+				if (line != null)
 				{
 					if (encryptionEnabled)
 					{
-						text = RsaCrypto.Decrypt(text);
+						line = RsaCrypto.Decrypt(line);
 					}
-					Match match = responsePattern.Match(text);
+					Match match = responsePattern.Match(line);
 					if (match.Success)
 					{
-						list.Add(new ServerResponse((Telsavo.TCP.Responses)Enum.Parse(typeof(Telsavo.TCP.Responses), match.Groups[1].Value), match.Groups[2].Value));
+						responses.Add(new ServerResponse((Telsavo.TCP.Responses)Enum.Parse(typeof(Telsavo.TCP.Responses), match.Groups[1].Value), match.Groups[2].Value));
 					}
 				}
 			}
@@ -239,7 +236,7 @@ namespace Network
 			{
 				return new List<ServerResponse>().ToArray();
 			}
-			return list.ToArray();
+			return responses.ToArray();
 		}
 
 		public void Close()
