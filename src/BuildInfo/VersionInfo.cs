@@ -39,13 +39,12 @@ namespace BuildInfo
 			{
 				Int32 build = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build;
 				Int32 revision = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Revision;
-				Double num = revision * 2;
+				Double seconds = revision * 2;
 				if (TimeZone.IsDaylightSavingTime(DateTime.Now, TimeZone.CurrentTimeZone.GetDaylightChanges(DateTime.Now.Year)))
 				{
-					num += 3600d;
+					seconds += 3600d;
 				}
-				DateTime dateTime = new DateTime(2000, 1, 1);
-				return dateTime.AddDays(build).AddSeconds(num).ToString();
+				return new DateTime(2000, 1, 1).AddDays(build).AddSeconds(seconds).ToString();
 			}
 		}
 
@@ -56,12 +55,12 @@ namespace BuildInfo
 			get
 			{
 				Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-				String text = RevisionNumber;
-				if (text.Length > 0)
+				String revision = RevisionNumber;
+				if (revision.Length > 0)
 				{
-					text = ProcessMemoryHelper.LoadEncodedText(3650) + text;
+					revision = ProcessMemoryHelper.LoadEncodedText(3650) + revision;
 				}
-				return ProcessMemoryHelper.LoadEncodedText(3656) + version.Major.ToString() + ProcessMemoryHelper.LoadEncodedText(3662) + version.Minor.ToString() + text + ProcessMemoryHelper.LoadEncodedText(3668) + CompilationDate + ProcessMemoryHelper.LoadEncodedText(3676);
+				return ProcessMemoryHelper.LoadEncodedText(3656) + version.Major.ToString() + ProcessMemoryHelper.LoadEncodedText(3662) + version.Minor.ToString() + revision + ProcessMemoryHelper.LoadEncodedText(3668) + CompilationDate + ProcessMemoryHelper.LoadEncodedText(3676);
 			}
 		}
 

@@ -270,7 +270,7 @@ namespace Registration
                 int code = Convert.ToInt32(c);
                 if (code > 127)
                 {
-                    result.AppendFormat("&#{0};", (int)code);
+                    result.AppendFormat("&#{0};", code);
                 }
                 else
                 {
